@@ -1,0 +1,53 @@
+using System;
+
+namespace bus_ticket
+{
+	class station_info
+	{
+		public int _id;
+		public string name_long = "";
+		public string name_short = "";
+		public hm_time time = new hm_time();
+
+		public station_info (string name)
+		{
+			name_long = name;
+		}
+	}
+
+	class ticket_price
+	{
+		public int station_from;
+		public int station_to;
+
+		/// <summary>
+		/// Eight prices per station pair, matching the eight ticket types in route_info.
+		/// </summary>
+		public decimal [] price = new decimal [8];
+	}
+
+	class seat
+	{
+		public int id;
+		public int station_from;
+		public int station_to;
+	}
+
+	public class selected_route
+	{
+		public int route;
+		public int start_time;
+		/// <summary>
+		/// Defaults to the current date and time until the customer picks a date.
+		/// </summary>
+		public DateTime start_date = DateTime.Now;
+		public System.Collections.ArrayList seat_map = new System.Collections.ArrayList();
+	}
+
+	public class RecalculateValues
+	{
+		public decimal current_value { get; set; }
+		public decimal new_value { get; set; }
+		public decimal rounded { get; set; }
+	}
+}
