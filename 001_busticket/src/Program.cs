@@ -10,7 +10,7 @@ namespace bus_ticket
     /// <summary>
     /// Process-wide settings and state shared by every form through static fields.
     /// </summary>
-    static class Program
+    static partial class Program
     {
         public static string fp_serial = "";
         public static string country = "BG";

@@ -2,30 +2,6 @@ using System;
 
 namespace bus_ticket
 {
-	class station_info
-	{
-		public int _id;
-		public string name_long = "";
-		public string name_short = "";
-		public hm_time time = new hm_time();
-
-		public station_info (string name)
-		{
-			name_long = name;
-		}
-	}
-
-	class ticket_price
-	{
-		public int station_from;
-		public int station_to;
-
-		/// <summary>
-		/// Eight prices per station pair, matching the eight ticket types in route_info.
-		/// </summary>
-		public decimal [] price = new decimal [8];
-	}
-
 	class seat
 	{
 		public int id;

@@ -1,0 +1,125 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using Microsoft.Win32;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace bus_ticket.Tests
+{
+    // Starts the program through Program.Main, with the stand-in device in a folder of its own
+    // and the program's registry keys cleared; answers the message boxes it shows.
+    public class Desk
+    {
+        public readonly string Dir = Path.Combine(Path.GetTempPath(), "fubus_test_" + Guid.NewGuid().ToString("N"));
+        public readonly List<string> Messages = new List<string>();
+        public DialogResult Answer = DialogResult.OK;
+        // Called for each open window but the main one; true when the test took care of it.
+        public Func<Form, bool> OnDialog;
+
+        public static readonly string Routes = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "routes.xml");
+
+        public Desk()
+        {
+            Directory.CreateDirectory(Dir);
+            Environment.SetEnvironmentVariable("FP_DIR", Path.Combine(Dir, "fp"));
+            Environment.SetEnvironmentVariable("FP_PORT", null);
+            Environment.SetEnvironmentVariable("FP_SPEED", null);
+            Registry.CurrentUser.DeleteSubKeyTree(Program.reg_base, false);
+            Registry.LocalMachine.DeleteSubKeyTree(Program.reg_base, false);
+            Program.file_current = "";
+        }
+
+        public string Paper
+        {
+            get { return File.ReadAllText(Path.Combine(Dir, "fp", "paper.txt")); }
+        }
+
+        public static T Field<T>(object o, string name)
+        {
+            return (T)o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(o);
+        }
+
+        public static object Call(object o, string name, params object[] args)
+        {
+            try
+            {
+                return o.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(o, args);
+            }
+            catch (TargetInvocationException e)
+            {
+                throw e.InnerException;
+            }
+        }
+
+        public static ticket_sell Ticket(FormMain f)
+        {
+            return (ticket_sell)Field<PropertyGrid>(f, "propertyGrid1").SelectedObject;
+        }
+
+        // Runs Main with args; job runs on the window's thread once it has been shown, then the
+        // window closes. Without a job the program is left to end by itself.
+        public void Run(Action<FormMain> job, params string[] args)
+        {
+            Exception error = null;
+            var handled = new HashSet<Form>();
+            var thread = new Thread(() =>
+            {
+                var boxes = new System.Windows.Forms.Timer { Interval = 100 };
+                boxes.Tick += (s, e) =>
+                {
+                    foreach (Form f in Application.OpenForms.Cast<Form>().ToArray())
+                    {
+                        if (f is FormMain || handled.Contains(f) || !f.Visible)
+                            continue;
+                        if (OnDialog != null && OnDialog(f))
+                            continue;
+                        if (f.GetType().Name.Contains("MessageBox"))
+                        {
+                            handled.Add(f);
+                            Messages.Add(Field<string>(f, "msgbox_text"));
+                            f.DialogResult = Answer;
+                        }
+                    }
+                };
+                boxes.Start();
+                EventHandler idle = null;
+                idle = (s, e) =>
+                {   // Mono raises Idle only outside the window's Shown handler
+                    FormMain main = Application.OpenForms.OfType<FormMain>().FirstOrDefault();
+                    if (main == null || !main.Visible)
+                        return;
+                    Application.Idle -= idle;
+                    // Mono's message loop does not end while a timer runs.
+                    main.FormClosed += (s2, e2) => boxes.Stop();
+                    if (job != null)
+                        main.BeginInvoke(new MethodInvoker(() =>
+                        {
+                            try { job(main); }
+                            catch (Exception ex) { error = ex; }
+                            main.Close();
+                        }));
+                };
+                Application.Idle += idle;
+                try
+                {
+                    typeof(FormMain).Assembly.GetType("bus_ticket.Program")
+                        .GetMethod("Main", BindingFlags.Static | BindingFlags.NonPublic)
+                        .Invoke(null, new object[] { args });
+                }
+                catch (Exception ex) { error = error ?? ex; }
+                boxes.Dispose();
+            });
+            thread.SetApartmentState(ApartmentState.STA);
+            thread.Start();
+            Assert.True(thread.Join(TimeSpan.FromSeconds(60)), "the program did not end");
+            if (error != null)
+                throw new Exception("failed: " + error.Message, error);
+        }
+    }
+}
