@@ -1,5 +1,8 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
+using System.ComponentModel;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -23,6 +26,34 @@ namespace bus_ticket.Tests
         public Func<Form, bool> OnDialog;
 
         public static readonly string Routes = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "routes.xml");
+        public static readonly string Stubs = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../stubs"));
+        // Folder served by the update stand-in, which every run reaches as its proxy.
+        public static readonly string Updates = Path.Combine(Path.GetTempPath(), "fubus_updates_" + Process.GetCurrentProcess().Id);
+
+        // Every run goes on one thread: Mono hands the end of a background worker to the first
+        // thread that showed a window.
+        static readonly BlockingCollection<Action> runs = new BlockingCollection<Action>();
+        // The update stand-in ends when its standard input closes: with the tests.
+        static readonly Process server;
+
+        static Desk()
+        {
+            var ui = new Thread(() =>
+            {
+                foreach (Action run in runs.GetConsumingEnumerable())
+                    run();
+            }) { IsBackground = true };
+            ui.SetApartmentState(ApartmentState.STA);
+            ui.Start();
+            Directory.CreateDirectory(Path.Combine(Updates, "update"));
+            server = Process.Start(new ProcessStartInfo("python3", string.Format("\"{0}/update_server.py\" \"{1}\"", Stubs, Updates))
+            {
+                UseShellExecute = false,
+                RedirectStandardInput = true,
+                RedirectStandardOutput = true
+            });
+            Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:" + server.StandardOutput.ReadLine());
+        }
 
         public Desk()
         {
@@ -32,7 +63,24 @@ namespace bus_ticket.Tests
             Environment.SetEnvironmentVariable("FP_SPEED", null);
             Registry.CurrentUser.DeleteSubKeyTree(Program.reg_base, false);
             Registry.LocalMachine.DeleteSubKeyTree(Program.reg_base, false);
+            // what a new process of the program starts with
             Program.file_current = "";
+            foreach (var list in new[] { ticket_sell.rt, ticket_sell.st1, ticket_sell.st2, ticket_sell.dt, ticket_sell.tt, ticket_sell.pay })
+                list.Clear();
+            File.Delete(UpdateList);
+        }
+
+        static string UpdateList
+        {
+            get { return Path.Combine(Updates, "update", "fubus_update.xml"); }
+        }
+
+        // Has the update stand-in offer a version, its setup being the given file.
+        public static void Offer(string version, string note, string setup)
+        {
+            File.Copy(setup, Path.Combine(Updates, "update", "fubus_setup.exe"), true);
+            File.WriteAllText(UpdateList, string.Format("<tremol><fubus><last_release version=\"{0}\" note=\"{1}\">{2}</last_release></fubus></tremol>",
+                version, note, Program.url_update.Replace("fubus_update.xml", "fubus_setup.exe")));
         }
 
         public string Paper
@@ -68,7 +116,8 @@ namespace bus_ticket.Tests
         {
             Exception error = null;
             var handled = new HashSet<Form>();
-            var thread = new Thread(() =>
+            var done = new ManualResetEventSlim();
+            runs.Add(() =>
             {
                 var boxes = new System.Windows.Forms.Timer { Interval = 100 };
                 boxes.Tick += (s, e) =>
@@ -78,12 +127,15 @@ namespace bus_ticket.Tests
                         if (f is FormMain || handled.Contains(f) || !f.Visible)
                             continue;
                         if (OnDialog != null && OnDialog(f))
+                        {
+                            handled.Add(f);
                             continue;
+                        }
                         if (f.GetType().Name.Contains("MessageBox"))
                         {
                             handled.Add(f);
                             Messages.Add(Field<string>(f, "msgbox_text"));
-                            f.DialogResult = Answer;
+                            f.Controls.OfType<Button>().First(b => b.Text.Replace("&", "") == Answer.ToString()).PerformClick();
                         }
                     }
                 };
@@ -100,7 +152,12 @@ namespace bus_ticket.Tests
                     if (job != null)
                         main.BeginInvoke(new MethodInvoker(() =>
                         {
-                            try { job(main); }
+                            try
+                            {   // the update check first, with any dialog it shows
+                                while (Field<BackgroundWorker>(main, "backgroundWorkerUpdate").IsBusy)
+                                    Application.DoEvents();
+                                job(main);
+                            }
                             catch (Exception ex) { error = ex; }
                             main.Close();
                         }));
@@ -114,10 +171,9 @@ namespace bus_ticket.Tests
                 }
                 catch (Exception ex) { error = error ?? ex; }
                 boxes.Dispose();
+                done.Set();
             });
-            thread.SetApartmentState(ApartmentState.STA);
-            thread.Start();
-            Assert.True(thread.Join(TimeSpan.FromSeconds(60)), "the program did not end");
+            Assert.True(done.Wait(TimeSpan.FromSeconds(60)), "the program did not end");
             if (error != null)
                 throw new Exception("failed: " + error.Message, error);
         }

@@ -33,7 +33,7 @@ namespace bus_ticket
             propertyGrid1.SelectedObject = ti;
             FormInit();
 
-            object vl = Program.ReadRegistry(Registry.LocalMachine, "SOFTWARE\\Tremol\\Bus", "LogSales");
+            object vl = Program.ReadRegistry(Registry.LocalMachine, Program.reg_base, "LogSales");
 
             if (vl != null)
             {
@@ -60,8 +60,8 @@ namespace bus_ticket
                 portToolStripComboBox.Items.Add("COM1");
             }
 
-            object v_port = Program.ReadRegistry(Registry.CurrentUser, "SOFTWARE\\Tremol\\Bus", "Port");
-            object v_speed = Program.ReadRegistry(Registry.CurrentUser, "SOFTWARE\\Tremol\\Bus", "Speed");
+            object v_port = Program.ReadRegistry(Registry.CurrentUser, Program.reg_base, "Port");
+            object v_speed = Program.ReadRegistry(Registry.CurrentUser, Program.reg_base, "Speed");
 
             if (v_port == null)
             {
@@ -113,8 +113,8 @@ namespace bus_ticket
 
             try
             {
-                Program.WriteRegistry(Registry.CurrentUser, "SOFTWARE\\Tremol\\Bus", "Port", portToolStripComboBox.Text, RegistryValueKind.String);
-                Program.WriteRegistry(Registry.CurrentUser, "SOFTWARE\\Tremol\\Bus", "Speed", int.Parse(speedToolStripComboBox.Text), RegistryValueKind.DWord);
+                Program.WriteRegistry(Registry.CurrentUser, Program.reg_base, "Port", portToolStripComboBox.Text, RegistryValueKind.String);
+                Program.WriteRegistry(Registry.CurrentUser, Program.reg_base, "Speed", int.Parse(speedToolStripComboBox.Text), RegistryValueKind.DWord);
                 Program.fp_serial = fp.GetFactoryNumber();
             }
             catch (Exception)
@@ -426,7 +426,7 @@ namespace bus_ticket
 
 	        try
 	        {
-	            object val = Program.ReadRegistry(Registry.CurrentUser, "SOFTWARE\\Tremol\\Bus", "RecentFiles");
+	            object val = Program.ReadRegistry(Registry.CurrentUser, Program.reg_base, "RecentFiles");
                 if (val != null)
                 {
                     string[] s = (string[])val;
@@ -461,7 +461,7 @@ namespace bus_ticket
             {
                 ArrayList list = new ArrayList();
 
-                object val = Program.ReadRegistry(Registry.CurrentUser, "SOFTWARE\\Tremol\\Bus", "RecentFiles");
+                object val = Program.ReadRegistry(Registry.CurrentUser, Program.reg_base, "RecentFiles");
                 if (val != null)
                 {
                     list.AddRange((string[])val);
@@ -479,7 +479,7 @@ namespace bus_ticket
                     list.RemoveAt(6);
                 }
 
-                Program.WriteRegistry(Registry.CurrentUser, "SOFTWARE\\Tremol\\Bus", "RecentFiles", (string[])list.ToArray(typeof(string)), RegistryValueKind.MultiString);
+                Program.WriteRegistry(Registry.CurrentUser, Program.reg_base, "RecentFiles", (string[])list.ToArray(typeof(string)), RegistryValueKind.MultiString);
 
             }
 	        catch (Exception _ex)
@@ -519,7 +519,7 @@ namespace bus_ticket
 	        {
 	            WebClient cl = new WebClient();
                 cl.Encoding = Encoding.UTF8;
-                e.Result = cl.DownloadData("http://updates.vendor.example:8888/update/fubus_update.xml");
+                e.Result = cl.DownloadData(Program.url_update);
 	        }
 	        catch (Exception _ex)
 	        {
@@ -552,7 +552,7 @@ namespace bus_ticket
 
                         if (s.CompareTo(Program._ver) > 0)
                         {
-                            object skip = Program.ReadRegistry(Registry.CurrentUser, "SOFTWARE\\Tremol\\Bus", "SkipAutoUpdate");
+                            object skip = Program.ReadRegistry(Registry.CurrentUser, Program.reg_base, "SkipAutoUpdate");
                             if (skip == null || skip.ToString() != v)
                             {
                                 using (FormUpdate frm = new FormUpdate())
@@ -657,12 +657,12 @@ namespace bus_ticket
                         string op_pass = "0";
                         printToolStripButton.Enabled = false;
 
-                        object val_op = Program.ReadRegistry(Registry.CurrentUser, "SOFTWARE\\Tremol\\Bus", "Operator");
+                        object val_op = Program.ReadRegistry(Registry.CurrentUser, Program.reg_base, "Operator");
                         if (val_op != null)
                         {
                             int.TryParse(val_op.ToString(), out op);
                         }
-                        val_op = Program.ReadRegistry(Registry.CurrentUser, "SOFTWARE\\Tremol\\Bus", "Password");
+                        val_op = Program.ReadRegistry(Registry.CurrentUser, Program.reg_base, "Password");
                         if (val_op != null)
                         {
                             op_pass = val_op.ToString();
@@ -775,8 +775,8 @@ namespace bus_ticket
 
                             add_log(op, total);
 
-                            Program.WriteRegistry(Registry.CurrentUser, "SOFTWARE\\Tremol\\Bus", "LastRoute", ti.route, RegistryValueKind.String);
-                            Program.WriteRegistry(Registry.CurrentUser, "SOFTWARE\\Tremol\\Bus", "NumSeats", ti.num_seats, RegistryValueKind.DWord);
+                            Program.WriteRegistry(Registry.CurrentUser, Program.reg_base, "LastRoute", ti.route, RegistryValueKind.String);
+                            Program.WriteRegistry(Registry.CurrentUser, Program.reg_base, "NumSeats", ti.num_seats, RegistryValueKind.DWord);
 
                             ti.ticket_no++;
                             ti.seat++;
@@ -784,7 +784,7 @@ namespace bus_ticket
 
                             propertyGrid1.Refresh();
 
-                            string saveKey = string.Format("SOFTWARE\\Tremol\\Bus\\{0}@{1}", ti.route, ti.i_hour);
+                            string saveKey = string.Format(Program.reg_last_seat, ti.route, ti.i_hour);
 
                             Program.WriteRegistry(Registry.CurrentUser, saveKey, "NextSeat", ti.seat, RegistryValueKind.DWord);
                             Program.WriteRegistry(Registry.CurrentUser, saveKey, "NumSeats", ti.num_seats, RegistryValueKind.DWord);
@@ -860,7 +860,7 @@ namespace bus_ticket
                 {
                     load_all(Program.file_current);
 
-                    object v_def = Program.ReadRegistry(Registry.CurrentUser, "SOFTWARE\\Tremol\\Bus", "LastRoute");
+                    object v_def = Program.ReadRegistry(Registry.CurrentUser, Program.reg_base, "LastRoute");
                     if (v_def != null)
                     {
                         foreach (route_info r in routes)

@@ -236,7 +236,7 @@ namespace Tremol
         void flush()
         {
             receipt.Add(new string('-', TextLineWidth));
-            File.AppendAllText(Path.Combine(dir, "paper.txt"), string.Join(Environment.NewLine, receipt) + Environment.NewLine, Encoding.UTF8);
+            File.AppendAllText(Path.Combine(dir, "paper.txt"), string.Join(Environment.NewLine, receipt) + Environment.NewLine, new UTF8Encoding(false));
             receipt = null;
         }
     }
