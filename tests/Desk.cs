@@ -16,22 +16,23 @@ using Xunit;
 namespace bus_ticket.Tests
 {
     // Starts the program through Program.Main, with the stand-in device in a folder of its own
-    // and the program's registry keys cleared; answers the message boxes it shows.
+    // and the program's registry keys cleared; answers OK to the message boxes it shows.
     public class Desk
     {
-        public readonly string Dir = Path.Combine(Path.GetTempPath(), "fubus_test_" + Guid.NewGuid().ToString("N"));
+        // Every run's files, new at each start of the tests.
+        static readonly string Root = Path.Combine(Path.GetTempPath(), "fubus_tests");
+        public readonly string Dir = Path.Combine(Root, Guid.NewGuid().ToString("N"));
         public readonly List<string> Messages = new List<string>();
-        public DialogResult Answer = DialogResult.OK;
         // Called for each open window but the main one; true when the test took care of it.
         public Func<Form, bool> OnDialog;
 
         public static readonly string Routes = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "routes.xml");
         public static readonly string Stubs = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../stubs"));
         // Folder served by the update stand-in, which every run reaches as its proxy.
-        public static readonly string Updates = Path.Combine(Path.GetTempPath(), "fubus_updates_" + Process.GetCurrentProcess().Id);
+        public static readonly string Updates = Path.Combine(Root, "updates");
 
-        // Every run goes on one thread: Mono hands the end of a background worker to the first
-        // thread that showed a window.
+        // Every run goes on one thread: under Mono the end of the update check's background
+        // worker did not reach the window of a run on a second thread.
         static readonly BlockingCollection<Action> runs = new BlockingCollection<Action>();
         // The update stand-in ends when its standard input closes: with the tests.
         static readonly Process server;
@@ -45,6 +46,8 @@ namespace bus_ticket.Tests
             }) { IsBackground = true };
             ui.SetApartmentState(ApartmentState.STA);
             ui.Start();
+            if (Directory.Exists(Root))
+                Directory.Delete(Root, true);
             Directory.CreateDirectory(Path.Combine(Updates, "update"));
             server = Process.Start(new ProcessStartInfo("python3", string.Format("\"{0}/update_server.py\" \"{1}\"", Stubs, Updates))
             {
@@ -135,20 +138,18 @@ namespace bus_ticket.Tests
                         {
                             handled.Add(f);
                             Messages.Add(Field<string>(f, "msgbox_text"));
-                            f.Controls.OfType<Button>().First(b => b.Text.Replace("&", "") == Answer.ToString()).PerformClick();
+                            f.Controls.OfType<Button>().First(b => b.Text.Replace("&", "") == "OK").PerformClick();
                         }
                     }
                 };
                 boxes.Start();
                 EventHandler idle = null;
                 idle = (s, e) =>
-                {   // Mono raises Idle only outside the window's Shown handler
+                {   // Mono raises Idle outside the window's Shown handler, and in dialogs' loops
                     FormMain main = Application.OpenForms.OfType<FormMain>().FirstOrDefault();
-                    if (main == null || !main.Visible)
+                    if (main == null || !main.Visible || Application.OpenForms.Count > 1)
                         return;
                     Application.Idle -= idle;
-                    // Mono's message loop does not end while a timer runs.
-                    main.FormClosed += (s2, e2) => boxes.Stop();
                     if (job != null)
                         main.BeginInvoke(new MethodInvoker(() =>
                         {
