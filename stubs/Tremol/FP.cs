@@ -156,9 +156,9 @@ namespace Tremol
             check_receipt();
             decimal sum = Math.Round(price * quantity, 2);
             decimal amount = Math.Round(sum * (100 + percent) / 100, 2);
-            print(line(name, sum.ToString("0.00", CultureInfo.InvariantCulture) + " " + taxgrp));
+            print(line(name, money(sum) + " " + taxgrp));
             if (percent != 0)
-                print(line(string.Format("{0}%", percent.ToString("0.##", CultureInfo.InvariantCulture)), amount.ToString("0.00", CultureInfo.InvariantCulture)));
+                print(line(string.Format("{0}%", percent.ToString("0.##", CultureInfo.InvariantCulture)), money(amount)));
             total += amount;
         }
 
@@ -166,7 +166,7 @@ namespace Tremol
         {
             check_receipt();
             if (print_it)
-                print(line("МЕЖДИННА СУМА", total.ToString("0.00", CultureInfo.InvariantCulture)));
+                print(line("МЕЖДИННА СУМА", money(total)));
             return total;
         }
 
@@ -185,8 +185,8 @@ namespace Tremol
                 if (int.TryParse(cmd.Substring(1).Split(';')[0], out n) && n >= 0 && n < pay_names.Length)
                 {
                     check_receipt();
-                    print(line("ОБЩО", total.ToString("0.00", CultureInfo.InvariantCulture)));
-                    print(line(pay_names[n], total.ToString("0.00", CultureInfo.InvariantCulture)));
+                    print(line("ОБЩО", money(total)));
+                    print(line(pay_names[n], money(total)));
                     return;
                 }
             }
@@ -220,6 +220,11 @@ namespace Tremol
             check_open();
             if (receipt == null)
                 throw new FPException(FPLibError.NoReceipt, "No receipt is open.");
+        }
+
+        static string money(decimal d)
+        {
+            return d.ToString("0.00", CultureInfo.InvariantCulture);
         }
 
         string line(string left, string right)
