@@ -78,20 +78,26 @@ namespace bus_ticket.Tests
         public void Recent_file_opens_from_drop_down_and_missing_one_is_disabled()
         {
             var desk = new Desk();
-            Recent("/nowhere/gone.xml", Desk.Routes);
+            string a = Path.Combine(desk.Dir, "a.xml"), b = Path.Combine(desk.Dir, "b.xml");
+            File.Copy(Desk.Routes, a);
+            File.Copy(Desk.Routes, b);
+            Recent(a, "/nowhere/gone.xml");
             desk.Run(f =>
             {
-                Assert.Null(Desk.Ticket(f).file);
                 var open = Desk.Field<ToolStripSplitButton>(f, "openToolStripButton");
-                Desk.Call(f, "openToolStripButton_DropDownOpening", open, System.EventArgs.Empty);
+                Desk.Call(f, "_open", b);
+                open.ShowDropDown();
                 ToolStripItem[] items = open.DropDownItems.Cast<ToolStripItem>().ToArray();
-                Assert.Equal(new[] { "&1 gone.xml", "&2 routes.xml" }, items.Select(i => i.Text));
-                Assert.False(items[0].Enabled);
+                Assert.Equal(new[] { "&1 b.xml", "&2 a.xml", "&3 gone.xml" }, items.Select(i => i.Text));
                 Assert.True(items[1].Enabled);
+                Assert.False(items[2].Enabled);
                 items[1].PerformClick();
-                Assert.Equal("routes.xml", Desk.Ticket(f).file);
-                Assert.Equal(Desk.Routes, Recent()[0]);
-            });
+                open.HideDropDown();
+                Assert.Equal("a.xml", Desk.Ticket(f).file);
+                open.ShowDropDown();
+                Assert.Equal(new[] { "&1 a.xml", "&2 b.xml", "&3 gone.xml" }, open.DropDownItems.Cast<ToolStripItem>().Select(i => i.Text));
+                open.HideDropDown();
+            }, Desk.Routes);
         }
     }
 }

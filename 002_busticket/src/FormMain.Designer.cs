@@ -82,6 +82,7 @@ namespace bus_ticket
             this.openToolStripButton.Text = "Файл";
             this.openToolStripButton.ToolTipText = "Зареждане на файл";
             this.openToolStripButton.ButtonClick += new System.EventHandler(this.openToolStripButton_Click);
+            this.openToolStripButton.DropDownOpening += new System.EventHandler(this.openToolStripButton_DropDownOpening);
             // 
             // toolStripSeparator
             // 
