@@ -74,7 +74,7 @@ namespace bus_ticket.Tests
             Assert.Equal(2, Regex.Matches(paper, "ФИСКАЛЕН БОН").Count);
             foreach (string line in new[] { "^N^:  ^0^0^0^0^0^0^0^0^0^1", "^N^:  ^0^0^0^0^0^0^0^0^0^2", "\n София - Перник\n",
                 " Тръгване:" + date + " 07:00\n", " Място:5\n", " Място:6\n", " Линия: София - Перник\n",
-                " Словом: Четири евро и петдес", " Отстъпка: Два евро и двадесет", "\nКарта                       2.25\n" })
+                " Словом: Четири евро и петдес", " Отстъпка: Две евро и двадесет", "\nКарта                       2.25\n" })
                 Assert.Contains(line, paper);
             Assert.Equal("0000000003;0000000003", File.ReadAllText(Path.Combine(desk.Dir, "fp", "doc_no.txt")));
 

@@ -28,9 +28,11 @@ namespace bus_ticket.Tests
             Assert.Equal("нула евро", NumberInWords.BG(0));
             Assert.Equal("петдесет е.ц.", NumberInWords.BG(50));
             Assert.Equal("четири евро и петдесет е.ц.", NumberInWords.BG(450));
-            Assert.Equal("дванадесет евро и една е.ц.", NumberInWords.BG(1201));
+            Assert.Equal("едно евро и един е.ц.", NumberInWords.BG(101));
+            Assert.Equal("две евро и петдесет и два е.ц.", NumberInWords.BG(252));
             Assert.Equal("две хиляди и триста евро", NumberInWords.BG(230000));
             Assert.Equal("един милион двеста хиляди и петнадесет евро", NumberInWords.BG(120001500));
+            Assert.Equal("два милиона и две евро", NumberInWords.BG(200000200));
         }
 
         [Fact]

@@ -138,7 +138,7 @@ namespace bus_ticket
             uint cents = (uint)(sum % 100);
 		
             if (ints != 0){
-                convert(ints, Gender.M, ref buff);
+                convert(ints, Gender.S, ref buff);
                 buff += "евро";
             }
             if (cents != 0){
@@ -146,7 +146,7 @@ namespace bus_ticket
                 {
                     buff += " и ";
                 }
-                to_words(cents, Gender.F, ref buff);
+                to_words(cents, Gender.M, ref buff);
                 buff += "е.ц.";
             }
             if (buff.Length == 0)
