@@ -517,9 +517,11 @@ namespace bus_ticket
 	    {
 	        try
 	        {
-	            WebClient cl = new WebClient();
-                cl.Encoding = Encoding.UTF8;
-                e.Result = cl.DownloadData(Program.url_update);
+	            using (WebClient cl = new WebClient())
+	            {
+                    cl.Encoding = Encoding.UTF8;
+                    e.Result = cl.DownloadData(Program.url_update);
+	            }
 	        }
 	        catch (Exception _ex)
 	        {

@@ -44,7 +44,8 @@ namespace bus_ticket
                 wc.DownloadFileCompleted += new AsyncCompletedEventHandler(wc_DownloadFileCompleted);
                 wc.DownloadFileAsync(new Uri(setup_file), temp_file);
             }
-            catch (Exception) {
+            catch (Exception ex) {
+                MessageBox.Show(ex.Message, "Грешка", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 buttonOK.Enabled = true;
             }
         }
@@ -58,7 +59,7 @@ namespace bus_ticket
                     if (e.Error != null)
                     {
                         throw new Exception(
-                            String.Format(e.Error.Message +
+                            String.Format("{0}{1}", e.Error.Message,
                             ((e.Error.InnerException != null) ? "\r\n\r\n" + e.Error.InnerException.Message : "")));
                     }
                     // стартираме свалените файлове
@@ -85,13 +86,20 @@ namespace bus_ticket
 
         private void wc_DownloadProgressChanged(object sender, DownloadProgressChangedEventArgs e)
         {
-            progressBar1.Maximum = (int)e.TotalBytesToReceive;
-            progressBar1.Value = (int)e.BytesReceived;
+            if (e.TotalBytesToReceive > 0)
+            {   // без дължина от сървъра не знаем общия размер
+                progressBar1.Maximum = (int)e.TotalBytesToReceive;
+                progressBar1.Value = (int)e.BytesReceived;
+            }
             Application.DoEvents();
         }
 
         private void FormUpdate_FormClosing(object sender, FormClosingEventArgs e)
         {   // запис в регистрите на съобщението с номер на последната версия за скриване
+            if (wc != null)
+            {   // затварянето прекратява започнато изтегляне
+                wc.CancelAsync();
+            }
             if (checkBoxDisableMessage.Checked == true)
             {
                 Program.WriteRegistry(Registry.CurrentUser,

@@ -162,6 +162,7 @@ namespace bus_ticket
             {
                 st1_0 = value;
                 i_station_1 = decode(value);
+                dt.Clear();
                 if (i_station_1 > 0 && i_route > 0 && i_route <= _routes.Length)
                 {   // зареждаме възможните часове за тази спирка
                     route_info _r = _routes[i_route - 1];
@@ -170,7 +171,6 @@ namespace bus_ticket
                         station_info st = (station_info)_r.station[i_station_1 - 1];
                         if (!st.time.IsEmpty && !_r.time[0].IsEmpty)
                         {
-                            dt.Clear();
                             foreach (hm_time t in _r.time)
                             {
                                 if (!t.IsEmpty)
