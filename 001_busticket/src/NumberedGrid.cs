@@ -38,6 +38,7 @@ namespace bus_ticket
                 format.Alignment = StringAlignment.Far;
                 RectangleF bounds = new RectangleF(e.RowBounds.Location.X, e.RowBounds.Location.Y + (e.RowBounds.Height - size.Height) / 2, RowHeadersWidth - 10, size.Height);
                 e.Graphics.DrawString((e.RowIndex + row_base).ToString(), DefaultCellStyle.Font, brush, bounds, format);
+                format.Dispose();
             }
             base.OnRowPostPaint(e);
         }
