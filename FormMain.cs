@@ -33,7 +33,7 @@ namespace bus_ticket
             propertyGrid1.SelectedObject = ti;
             FormInit();
 
-            object vl = Program.ReadRegistry(Registry.LocalMachine, Program.reg_base, "LogSales");
+            object vl = Program.ReadRegistry(Registry.LocalMachine, Program.reg_base, Program.reg_log);
 
             if (vl != null)
             {
@@ -267,7 +267,7 @@ namespace bus_ticket
 
             XmlNodeList lst = doc.SelectNodes(
                 string.Format("/{0}/{1}",
-                    "fp_ticket", "route"));
+                    Program.xml_root, Program.xml_route));
 
             ArrayList list = new ArrayList();
             int max = 0;
@@ -279,15 +279,15 @@ namespace bus_ticket
 
 
                 int i;
-                if (item.Attributes["id"] != null && int.TryParse(_atr(item, "id"), out i) 
+                if (item.Attributes[Program.xml_id] != null && int.TryParse(_atr(item, Program.xml_id), out i) 
                     && i > 0 && i <= Program.max_routes)
                 {
                     r._id = i;                    
-                    r.name = _atr(item, "name");
+                    r.name = _atr(item, Program.xml_name);
 
                     i = 0;
 
-                    foreach (XmlNode itemt in item.SelectNodes("start_time"))
+                    foreach (XmlNode itemt in item.SelectNodes(Program.xml_start))
                     {
                         hm_time ht = new hm_time(itemt.InnerText);
                         if (!ht.IsEmpty && i < r.time.Length)
@@ -296,42 +296,42 @@ namespace bus_ticket
                         }
                     }
 
-                    int.TryParse(_atr(item, "num_stations"), out r.num_stations);
-                    r.print = (_atr(item, "print") == "1");
+                    int.TryParse(_atr(item, Program.xml_num_stations), out r.num_stations);
+                    r.print = (_atr(item, Program.xml_print) == "1");
 
 
                 // ticket_types
 				    
-                    foreach (XmlNode itemt in item.SelectNodes("ticket_type"))
+                    foreach (XmlNode itemt in item.SelectNodes(Program.xml_ticket))
                     {
-                        if (int.TryParse(_atr(itemt, "id"), out i) && i > 0 && i <= r.ti.Length)
+                        if (int.TryParse(_atr(itemt, Program.xml_id), out i) && i > 0 && i <= r.ti.Length)
                         {
-                            r.ti[i - 1].type = _atr(itemt, "name");
+                            r.ti[i - 1].type = _atr(itemt, Program.xml_name);
 
-                            string sgrp = _atr(itemt, "taxgrp");
+                            string sgrp = _atr(itemt, Program.xml_taxgrp);
                             if (sgrp.Length == 0)
                             {
                                 sgrp = "1";
                             }
                             r.ti[i - 1].taxgrp = sgrp[0];
                             
-                            byte.TryParse(_atr(itemt, "flags"), out r.ti[i - 1].flags);
+                            byte.TryParse(_atr(itemt, Program.xml_flag), out r.ti[i - 1].flags);
 
-                            decimal.TryParse(_atr(itemt, "discount"), NumberStyles.Any, CultureInfo.InvariantCulture,  out r.ti[i - 1].discount);
+                            decimal.TryParse(_atr(itemt, Program.xml_discount), NumberStyles.Any, CultureInfo.InvariantCulture,  out r.ti[i - 1].discount);
                         }
                     }
 
                 // stations
 
-                    foreach (XmlNode itemt in item.SelectNodes("station"))
+                    foreach (XmlNode itemt in item.SelectNodes(Program.xml_station))
                     {
-                        if (int.TryParse(_atr(itemt, "id"), out i) && i > 0 && i <= 50)
+                        if (int.TryParse(_atr(itemt, Program.xml_id), out i) && i > 0 && i <= Program.max_stations)
                         {                            
-                            station_info s = new station_info(_atr(itemt, "name"));
+                            station_info s = new station_info(_atr(itemt, Program.xml_name));
 
-                            s.name_short = _atr(itemt, "code");
+                            s.name_short = _atr(itemt, Program.xml_code);
 
-                            s.time = new hm_time(_atr(itemt, "offset"));
+                            s.time = new hm_time(_atr(itemt, Program.xml_offset));
 
                             s._id = i;
 
@@ -346,16 +346,16 @@ namespace bus_ticket
 
                 // prices
 
-                    foreach (XmlNode itemt in item.SelectNodes("price"))
+                    foreach (XmlNode itemt in item.SelectNodes(Program.xml_price))
                     {
                         ticket_price p = new ticket_price();
                         
-                        int.TryParse(_atr(itemt, "station_from"), out p.station_from);
-                        int.TryParse(_atr(itemt, "station_to"), out p.station_to);
+                        int.TryParse(_atr(itemt, Program.xml_station_1), out p.station_from);
+                        int.TryParse(_atr(itemt, Program.xml_station_2), out p.station_to);
 
-						foreach (XmlNode tick in itemt.SelectNodes("ticket"))
+						foreach (XmlNode tick in itemt.SelectNodes(Program.xml_ticket_price))
 						{
-						    if (int.TryParse(_atr(tick, "id"), out i) && i > 0 && i <= r.ti.Length)
+						    if (int.TryParse(_atr(tick, Program.xml_id), out i) && i > 0 && i <= r.ti.Length)
 						    {
 						        decimal d;
 								d = 0;
@@ -426,7 +426,7 @@ namespace bus_ticket
 
 	        try
 	        {
-	            object val = Program.ReadRegistry(Registry.CurrentUser, Program.reg_base, "RecentFiles");
+	            object val = Program.ReadRegistry(Registry.CurrentUser, Program.reg_base, Program.reg_file);
                 if (val != null)
                 {
                     string[] s = (string[])val;
@@ -461,7 +461,7 @@ namespace bus_ticket
             {
                 ArrayList list = new ArrayList();
 
-                object val = Program.ReadRegistry(Registry.CurrentUser, Program.reg_base, "RecentFiles");
+                object val = Program.ReadRegistry(Registry.CurrentUser, Program.reg_base, Program.reg_file);
                 if (val != null)
                 {
                     list.AddRange((string[])val);
@@ -474,12 +474,12 @@ namespace bus_ticket
                 }
                 list.Insert(0, file);
 
-                while (list.Count > 6)
+                while (list.Count > Program.max_recent)
                 {
-                    list.RemoveAt(6);
+                    list.RemoveAt(Program.max_recent);
                 }
 
-                Program.WriteRegistry(Registry.CurrentUser, Program.reg_base, "RecentFiles", (string[])list.ToArray(typeof(string)), RegistryValueKind.MultiString);
+                Program.WriteRegistry(Registry.CurrentUser, Program.reg_base, Program.reg_file, (string[])list.ToArray(typeof(string)), RegistryValueKind.MultiString);
 
             }
 	        catch (Exception _ex)
@@ -554,7 +554,7 @@ namespace bus_ticket
 
                         if (s.CompareTo(Program._ver) > 0)
                         {
-                            object skip = Program.ReadRegistry(Registry.CurrentUser, Program.reg_base, "SkipAutoUpdate");
+                            object skip = Program.ReadRegistry(Registry.CurrentUser, Program.reg_base, Program.reg_skip_update);
                             if (skip == null || skip.ToString() != v)
                             {
                                 using (FormUpdate frm = new FormUpdate())
@@ -659,12 +659,12 @@ namespace bus_ticket
                         string op_pass = "0";
                         printToolStripButton.Enabled = false;
 
-                        object val_op = Program.ReadRegistry(Registry.CurrentUser, Program.reg_base, "Operator");
+                        object val_op = Program.ReadRegistry(Registry.CurrentUser, Program.reg_base, Program.reg_oper);
                         if (val_op != null)
                         {
                             int.TryParse(val_op.ToString(), out op);
                         }
-                        val_op = Program.ReadRegistry(Registry.CurrentUser, Program.reg_base, "Password");
+                        val_op = Program.ReadRegistry(Registry.CurrentUser, Program.reg_base, Program.reg_pwd);
                         if (val_op != null)
                         {
                             op_pass = val_op.ToString();
@@ -777,8 +777,8 @@ namespace bus_ticket
 
                             add_log(op, total);
 
-                            Program.WriteRegistry(Registry.CurrentUser, Program.reg_base, "LastRoute", ti.route, RegistryValueKind.String);
-                            Program.WriteRegistry(Registry.CurrentUser, Program.reg_base, "NumSeats", ti.num_seats, RegistryValueKind.DWord);
+                            Program.WriteRegistry(Registry.CurrentUser, Program.reg_base, Program.reg_route, ti.route, RegistryValueKind.String);
+                            Program.WriteRegistry(Registry.CurrentUser, Program.reg_base, Program.reg_seats, ti.num_seats, RegistryValueKind.DWord);
 
                             ti.ticket_no++;
                             ti.seat++;
@@ -788,8 +788,8 @@ namespace bus_ticket
 
                             string saveKey = string.Format(Program.reg_last_seat, ti.route, ti.i_hour);
 
-                            Program.WriteRegistry(Registry.CurrentUser, saveKey, "NextSeat", ti.seat, RegistryValueKind.DWord);
-                            Program.WriteRegistry(Registry.CurrentUser, saveKey, "NumSeats", ti.num_seats, RegistryValueKind.DWord);
+                            Program.WriteRegistry(Registry.CurrentUser, saveKey, Program.reg_seat_no, ti.seat, RegistryValueKind.DWord);
+                            Program.WriteRegistry(Registry.CurrentUser, saveKey, Program.reg_seats, ti.num_seats, RegistryValueKind.DWord);
                         }
 
                         ti.payment = ticket_sell.pay[0].ToString();
@@ -862,7 +862,7 @@ namespace bus_ticket
                 {
                     load_all(Program.file_current);
 
-                    object v_def = Program.ReadRegistry(Registry.CurrentUser, Program.reg_base, "LastRoute");
+                    object v_def = Program.ReadRegistry(Registry.CurrentUser, Program.reg_base, Program.reg_route);
                     if (v_def != null)
                     {
                         foreach (route_info r in routes)
