@@ -15,9 +15,9 @@ namespace bus_ticket
         public static ArrayList tt = new ArrayList();
         public static ArrayList pay = new ArrayList();
         public int i_route, i_station_1, i_station_2, i_type, i_pay, i_hour;
-        const string cat_4 = "3. Спирки";
-        const string cat_2 = "4. Тръгване";
-        const string cat_3 = "2. Данни за билета";
+        const string cat_3 = "3. Спирки";
+        const string cat_4 = "4. Тръгване";
+        const string cat_2 = "2. Данни за билета";
         const string cat_1 = "1. Общи";
         string route0, st1_0, st2_0, type0, pay0, hour0;
 
@@ -150,7 +150,7 @@ namespace bus_ticket
 
         [DisplayName("От спирка")]
         [TypeConverter(typeof(StationFromConverter))]
-        [Category(cat_4)]
+        [Category(cat_3)]
         [Description("Начална спирка, от която билетът е валиден.")]
         public string station_from
         {   
@@ -188,7 +188,7 @@ namespace bus_ticket
 
         [DisplayName("До спирка")]
         [TypeConverter(typeof(StationToConverter))]
-        [Category(cat_4)]
+        [Category(cat_3)]
         [Description("Крайна спирка, до която билетът е валиден.")]
         public string station_to
         {
@@ -206,7 +206,7 @@ namespace bus_ticket
 
         [DisplayName("Час")]
         [TypeConverter(typeof(TimeConverter))]
-        [Category(cat_2)]
+        [Category(cat_4)]
         [RefreshProperties(RefreshProperties.Repaint)]
         [Description("Час на тръгване от начална спирка.")]
         public string hour
@@ -235,7 +235,7 @@ namespace bus_ticket
         }
         
         [DisplayName("Дата")]
-        [Category(cat_2)]
+        [Category(cat_4)]
         [Description("Дата на тръгване.")]
         public DateTime date
         {   get;
@@ -244,7 +244,7 @@ namespace bus_ticket
 
         [DisplayName("Тип билет")]
         [TypeConverter(typeof(TypeConverter))]
-        [Category(cat_3)]
+        [Category(cat_2)]
         [Description("Определя цената и отстъпката на билета.")]
         public string type
         {   get
@@ -269,7 +269,7 @@ namespace bus_ticket
         }
 
         [DisplayName("Цена")]
-        [Category(cat_3)]
+        [Category(cat_2)]
         [ReadOnly(true)]
         [Description("Базова цена на билета без приспадната отстъпка.")]
         public decimal price
@@ -279,7 +279,7 @@ namespace bus_ticket
         }
 
         [DisplayName("Отстъпка %")]
-        [Category(cat_3)]
+        [Category(cat_2)]
         [ReadOnly(true)]
         [Description("Отстъпка в проценти според типа на билета.")]
         public decimal discount
@@ -289,7 +289,7 @@ namespace bus_ticket
         }
 
         [DisplayName("Номер на място")]
-        [Category(cat_3)]
+        [Category(cat_2)]
         [Description("Място в автобуса. Поредният номер на място се помни отделно за всяка линия и час на тръгване.")]
         public int? seat
         {
@@ -299,7 +299,7 @@ namespace bus_ticket
 
         [DisplayName("Вид плащане")]
         [TypeConverter(typeof(PayConverter))]
-        [Category(cat_3)]
+        [Category(cat_2)]
         [Description("Начин на плащане на билета.")]
         public string payment
         {
