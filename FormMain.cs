@@ -47,7 +47,7 @@ namespace bus_ticket
             verToolStripStatusLabel.Text = string.Format("Версия {0}.{1}.{2}",
                 fvi.ProductMajorPart, fvi.ProductMinorPart, fvi.ProductBuildPart,
                 fvi.LegalCopyright.Replace("Copyright ", ""));
-            Program._ver = string.Format("{0:00}{1:00}{2:00}", fvi.ProductMajorPart, fvi.ProductMinorPart, fvi.ProductBuildPart);
+            Program.AppVersion = string.Format("{0:00}{1:00}{2:00}", fvi.ProductMajorPart, fvi.ProductMinorPart, fvi.ProductBuildPart);
 
             string[] ports = SerialPort.GetPortNames();
             if (ports.Length > 0)
@@ -552,7 +552,7 @@ namespace bus_ticket
                             s += p.PadLeft(2, '0');
                         }
 
-                        if (s.CompareTo(Program._ver) > 0)
+                        if (s.CompareTo(Program.AppVersion) > 0)
                         {
                             object skip = Program.ReadRegistry(Registry.CurrentUser, Program.reg_base, Program.reg_skip_update);
                             if (skip == null || skip.ToString() != v)

@@ -18,7 +18,5 @@ namespace bus_ticket
         public const string reg_seats = "NumSeats";
         public const string reg_seat_no = "NextSeat";
         public const string reg_log = "LogSales";
-
-        public static string _ver = "";
     }
 }
