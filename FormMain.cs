@@ -357,12 +357,7 @@ namespace bus_ticket
 						{
 						    if (int.TryParse(_atr(tick, Program.xml_id), out i) && i > 0 && i <= r.ti.Length)
 						    {
-						        decimal d;
-								d = 0;
-
-								decimal.TryParse(tick.InnerText, NumberStyles.Any, CultureInfo.InvariantCulture, out d);
-
-								p.price[i - 1] = d;
+								decimal.TryParse(tick.InnerText, NumberStyles.Any, CultureInfo.InvariantCulture, out p.price[i - 1]);
 						    }
 						}
 
@@ -708,20 +703,17 @@ namespace bus_ticket
                             }
                             pr.PrintText("^N^:  " + _ticket_no, FPTextAlign.Center);
 
-							string line;
-							line = string.Format(" {0} - {1}", st1, st2);
+							string line = string.Format(" {0} - {1}", st1, st2);
 							pr.PrintText(line);
 
-							string _s_hour;
-							_s_hour = ti.hour;
+							string _s_hour = ti.hour;
 
 							if (_s_hour.Trim().Length == 0)
 							{
 							    _s_hour = DateTime.Now.ToString("HH:mm");
 							}
 							
-							string extra;
-							extra = string.Format(" Място:{0}", ti.seat);
+							string extra = string.Format(" Място:{0}", ti.seat);
 
 							line = string.Format(" Тръгване:{0} {1}", ti.date.ToString("dd.MM.yyyy"), _s_hour);
                             if (line_width > 32)

@@ -182,7 +182,7 @@ namespace bus_ticket
                 Marshal.FreeCoTaskMem(pReturnedString);
                 return null;
             }
-            string local = Marshal.PtrToStringAnsi(pReturnedString, (int)bytesReturned).ToString();
+            string local = Marshal.PtrToStringAnsi(pReturnedString, (int)bytesReturned);
             Marshal.FreeCoTaskMem(pReturnedString);
             //use of Substring below removes terminating null for split
             return local.Substring(0, local.Length - 1).Split('\0');
